@@ -19,6 +19,7 @@ public class GameScreen : MonoBehaviour,BonusLayer.IBonusLayerListener,Boss.IBos
 	public Dialog dialog;
 	void Awake()
 	{
+		Data.Init();
 		Attr.heart = Data.GetData("heart");
 		Attr.gold = Data.GetData("gold");
 		Attr.goldGift = Data.GetData("gift");

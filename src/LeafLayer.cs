@@ -47,6 +47,7 @@ public class LeafLayer : MonoBehaviour {
 			} else {
 				g.GetComponent<SpriteRenderer> ().sprite = leafSprites [Random.Range (0, 2)];
 			}
+			g.GetComponent<Leaf>().IsRight = IsRight;
 			g.transform.parent = transform;
 			g.transform.position = player.position - new Vector3 (0.1f, Random.Range (-0.1f, 0.1f), 0);
 		}
