@@ -31,13 +31,6 @@ namespace UnityEngine
 		internal override Vector3 halfSize => size * 0.5f;
 	}
 
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-
-		internal override Vector3 halfSize => new Vector3(radius, radius, 0);
-	}
-
 	public class Rigidbody2D : Component
 	{
 		public bool isKinematic;
