@@ -109,8 +109,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerable<MonoBehaviour> Running() => all.Where(g => g.live && g.activeInHierarchy)
-			.SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(b => b.enabled).ToArray();
+		// The objects of the running scene that are active.
+		internal static IEnumerable<GameObject> Live() => all.Where(g => g.live && g.activeInHierarchy);
+
+		internal static IEnumerable<MonoBehaviour> Running() => Live().SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(b => b.enabled).ToArray();
 
 		static void Each(string method)
 		{

@@ -77,16 +77,20 @@ namespace UnityEngine
 		// The host delivers touches this way.
 		public void SendMessage(string methodName)
 		{
+			if (!activeInHierarchy)
+			{
+				return;
+			}
 			foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
 			{
-				if (activeInHierarchy && b.enabled)
+				if (b.enabled)
 				{
 					Host.Call(b, methodName);
 				}
 			}
 		}
 
-		public static GameObject Find(string name) => Host.all.FirstOrDefault(g => g.live && g.activeInHierarchy && g.name == name);
+		public static GameObject Find(string name) => Host.Live().FirstOrDefault(g => g.name == name);
 	}
 
 	public class Component : Object
@@ -154,8 +158,12 @@ namespace UnityEngine
 			get => parent == null ? localPosition : parent.position + Scale(parent.lossyScale, localPosition);
 			set
 			{
-				Vector3 s = parent == null ? new Vector3(1, 1, 1) : parent.lossyScale;
-				Vector3 d = parent == null ? value : value - parent.position;
+				if (parent == null)
+				{
+					localPosition = value;
+					return;
+				}
+				Vector3 s = parent.lossyScale, d = value - parent.position;
 				localPosition = new Vector3(d.x / s.x, d.y / s.y, d.z / s.z);
 			}
 		}

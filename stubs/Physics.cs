@@ -11,17 +11,15 @@ namespace UnityEngine
 
 		internal abstract Vector3 halfSize { get; }
 
+		Vector3 scaledHalfSize => new Vector3(Mathf.Abs(halfSize.x * transform.lossyScale.x), Mathf.Abs(halfSize.y * transform.lossyScale.y), 0);
+
 		internal bool Overlaps(Vector3 point, float halfX, float halfY)
 		{
-			Vector3 s = transform.lossyScale, c = transform.position;
-			return Mathf.Abs(c.x - point.x) < Mathf.Abs(halfSize.x * s.x) + halfX && Mathf.Abs(c.y - point.y) < Mathf.Abs(halfSize.y * s.y) + halfY;
+			Vector3 h = scaledHalfSize, c = transform.position;
+			return Mathf.Abs(c.x - point.x) < h.x + halfX && Mathf.Abs(c.y - point.y) < h.y + halfY;
 		}
 
-		internal bool Overlaps(Collider2D other)
-		{
-			Vector3 s = other.transform.lossyScale;
-			return Overlaps(other.transform.position, Mathf.Abs(other.halfSize.x * s.x), Mathf.Abs(other.halfSize.y * s.y));
-		}
+		internal bool Overlaps(Collider2D other) => Overlaps(other.transform.position, other.scaledHalfSize.x, other.scaledHalfSize.y);
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -41,15 +39,14 @@ namespace UnityEngine
 	{
 		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-		static List<Collider2D> Colliders() => Host.all.Where(g => g.live && g.activeInHierarchy)
-			.SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
+		static List<Collider2D> Colliders() => Host.Live().SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
 
 		public static Collider2D OverlapCircle(Vector3 point, float radius, LayerMask layerMask) =>
 			Colliders().FirstOrDefault(c => (layerMask.value & 1 << c.gameObject.layer) != 0 && c.Overlaps(point, radius, radius));
 
 		internal static void Step(float deltaTime)
 		{
-			foreach (Rigidbody2D body in Host.all.Where(g => g.live && g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b && !b.isKinematic).ToArray())
+			foreach (Rigidbody2D body in Host.Live().Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b && !b.isKinematic).ToArray())
 			{
 				body.velocity.y -= 9.81f * deltaTime;
 				body.transform.position += body.velocity * deltaTime;

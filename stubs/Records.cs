@@ -38,7 +38,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public static Camera main => Host.all.Where(g => g.live && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c);
+		public static Camera main => Host.Live().Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c);
 	}
 
 	public class AudioClip : Object
