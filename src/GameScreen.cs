@@ -147,8 +147,11 @@ public class GameScreen : MonoBehaviour,BonusLayer.IBonusLayerListener,Boss.IBos
 		SoundManager.EnableMusic(false, backGround.musicName);
 		SoundManager.PlaySound("win");
 		// The level is saved before the win dialog, so reloading the game scene starts the next
-		// map.
-		Attr.level += 1;
+		// map. The last level (32) has no next map, so winning it saves it again.
+		if(Attr.level<32)
+		{
+			Attr.level += 1;
+		}
 		Data.SetData("level",Attr.level);
 		Data.Save();
 		Time.timeScale = 0.0f;

@@ -200,6 +200,14 @@ public class GameTests
 		Assert.Equal(2, PlayerPrefs.GetInt(Data.KEY_LEVEL));
 		Play("dialog 0");
 		Assert.Equal("2", GameScene.screen.topLayer.levelText.text);
+
+		// The last level has no next map, so winning it keeps it.
+		Start((Data.KEY_LEVEL, 32), (Data.KEY_HEART, 9));
+		Put(318);
+		Play("right", "wait 0.3", "stop", "wait 6.2");
+		Assert.Equal(("win", 32), (Dialog, PlayerPrefs.GetInt(Data.KEY_LEVEL)));
+		Play("dialog 0");
+		Assert.Equal("32", GameScene.screen.topLayer.levelText.text);
 	}
 
 	[Fact]
