@@ -20,16 +20,16 @@ public class GameScreen : MonoBehaviour,BonusLayer.IBonusLayerListener,Boss.IBos
 	void Awake()
 	{
 		Data.Init();
-		Attr.heart = Data.GetData("heart");
-		Attr.gold = Data.GetData("gold");
-		Attr.goldGift = Data.GetData("gift");
-		Attr.level = Data.GetData("level");
+		Attr.heart = Data.GetData(Data.KEY_HEART);
+		Attr.gold = Data.GetData(Data.KEY_GOLD);
+		Attr.goldGift = Data.GetData(Data.KEY_GIFT);
+		Attr.level = Data.GetData(Data.KEY_LEVEL);
 		// A stored heart count of 0 is raised to 1 and saved, so a level never starts without a
 		// life.
 		if(Attr.heart==0)
 		{
 			Attr.heart = 1;
-			Data.SetData("heart",Attr.heart);
+			Data.SetData(Data.KEY_HEART,Attr.heart);
 			Data.Save();
 		}
 		// The map prefab is chosen by level number; for example, level 3 loads Resources
@@ -133,9 +133,9 @@ public class GameScreen : MonoBehaviour,BonusLayer.IBonusLayerListener,Boss.IBos
 		SoundManager.EnableMusic(false, backGround.musicName);
 		SoundManager.PlaySound("lose");
 		// Game over resets gold, gift and hearts but keeps the saved level.
-		Data.SetData("gold",0);
-		Data.SetData("heart",1);
-		Data.SetData("gift",0);
+		Data.SetData(Data.KEY_GOLD,0);
+		Data.SetData(Data.KEY_HEART,1);
+		Data.SetData(Data.KEY_GIFT,0);
 		Data.Save();
 		Time.timeScale = 0.0f;
 		dialog.Show(Dialog.DialogType.GAMEOVER);
@@ -152,7 +152,7 @@ public class GameScreen : MonoBehaviour,BonusLayer.IBonusLayerListener,Boss.IBos
 		{
 			Attr.level += 1;
 		}
-		Data.SetData("level",Attr.level);
+		Data.SetData(Data.KEY_LEVEL,Attr.level);
 		Data.Save();
 		Time.timeScale = 0.0f;
 		dialog.Show(Dialog.DialogType.WIN);
