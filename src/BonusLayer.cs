@@ -19,7 +19,7 @@ public class BonusLayer : MonoBehaviour {
 		// Unparented so its world position no longer follows the former parent.
 		transform.parent = null;
 		for(int i = 0; i < transform.childCount; i++){
-			GameObject g = (transform.GetChild(i) as Transform).gameObject;
+			GameObject g = transform.GetChild(i).gameObject;
 			Vector3 startLocalPosition = g.transform.localPosition;
 			Actor a = g.AddComponent<Actor>();
 			// Target y is endPosition's height expressed relative to this layer, to pair with the
