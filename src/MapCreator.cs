@@ -320,13 +320,13 @@ public class MapCreator : MonoBehaviour {
 		}
 	}
 
-	public void addEndListener(End.IEndListener endListemer)
+	public void addEndListener(End.IEndListener endListener)
 	{
 		// endPoint is null when the map has no end marker. In that case no listener is attached
 		// and End_Finished never fires.
 		if(endPoint!=null)
 		{
-			endPoint.addEndListener(endListemer);
+			endPoint.addEndListener(endListener);
 		}
 	}
 }
